@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public enum LensflareStyle34 {
+    Ghosting = 0,
+    Anamorphic = 1,
+    Combined = 2,
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public enum ShaftsScreenBlendMode {
+    Screen = 0x0,
+    Add = 0x1,
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public enum TweakMode34 {
+    Basic = 0,
+    Complex = 1,
+}
