@@ -1,4 +1,4 @@
-[ExecuteInEditMode()]
+[UnityEngine.ExecuteInEditMode()]
 public class ShowFps : UnityEngine.MonoBehaviour {
     private UnityEngine.GUIText gui;        // GUIText that displays the FPS and ms
 
