@@ -78,12 +78,20 @@ public static class Scenes {
         GameObject.Find("SG_HP").GetComponent<Renderer>().enabled = false;
     }
 
-    /// <summary>Presses the left button at a GUI point (origin top left) for one frame.</summary>
-    public static void Click(float x, float y, float dt) {
+    /// <summary>SG_preview's buttons, in order, with the middle of each in GUI points (origin top left).</summary>
+    public static readonly (string name, float x, float y)[] PreviewButtons = {
+        ("random fire (3)", 70, 22), ("reload", 175, 22), ("draw/holster", 277, 22), ("run", 360, 22),
+        ("Aim in & out", 440, 22), ("Aim shot", 545, 22), ("player/world model", 660, 22),
+    };
+
+    /// <summary>Clicks a preview button: a frame with the left button pressed, then one with it released.</summary>
+    public static void Click(string button, float dt) {
+        var (_, x, y) = PreviewButtons.First(b => b.name == button);
         Input.mousePosition = new Vector3(x, Screen.height - y, 0);
         Input.SetMouseButton(0, true);
         Host.Frame(dt);
         Input.SetMouseButton(0, false);
+        Host.Frame(dt);
     }
 }
 
@@ -106,21 +114,21 @@ public static class Program {
         Host.Reset();
         Console.WriteLine("== Shotgun preview");
         Scenes.ShotgunPreview();
-        string[] buttons = { "random fire (3)", "reload", "draw/holster", "run", "Aim in & out", "Aim shot", "player/world model" };
-        float[] buttonX = { 70, 175, 277, 360, 440, 545, 660 };
         var view = GameObject.Find("Preview Camera");
         string last = "";
         float lastFov = 0, shownFov = 0;
-        for (int frame = 1; frame <= 7 * 40; frame++) {
-            if (frame % 40 == 1) {
-                Console.WriteLine($"click \"{buttons[frame / 40]}\"");
-                Scenes.Click(buttonX[frame / 40], 22, Dt);
+        for (int frame = 0; frame < 7 * 40; frame++) {
+            if (frame % 40 == 0) {
+                string button = Scenes.PreviewButtons[frame / 40].name;
+                Console.WriteLine($"click \"{button}\"");
+                Scenes.Click(button, Dt);
+                frame++;
             } else Host.Frame(Dt);
             // The field of view is shown where it settles, not at each step of a zoom.
             string now = PreviewLine();
             float fov = view.GetComponent<Camera>().fieldOfView;
             if (now != last || (fov == lastFov && fov != shownFov)) {
-                Console.WriteLine($"  {frame * Dt:F2}s {now}, fieldOfView {fov}");
+                Console.WriteLine($"  {Time.realtimeSinceStartup:F2}s {now}, fieldOfView {fov}");
                 last = now;
                 shownFov = fov;
             }
