@@ -68,8 +68,6 @@ namespace UnityEngine {
 
         public Transform transform => (Transform)components[0];
 
-        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-
         Component AddComponent(Type type) {
             var component = (Component)Activator.CreateInstance(type, true);
             component.owner = this;

@@ -72,8 +72,8 @@ namespace UnityEngine {
     }
 
     public static class Screen {
-        public static int width { get; set; } = 800;
-        public static int height { get; set; } = 600;
+        public static int width { get; } = 800;
+        public static int height { get; } = 600;
     }
 
     public static class Time {
