@@ -125,7 +125,7 @@ public static class Program {
                 frame++;
             } else Host.Frame(Dt);
             // The field of view is shown where it settles, not at each step of a zoom.
-            string now = PreviewLine();
+            string now = PreviewLine(view);
             float fov = view.GetComponent<Camera>().fieldOfView;
             if (now != last || (fov == lastFov && fov != shownFov)) {
                 Console.WriteLine($"  {Time.realtimeSinceStartup:F2}s {now}, fieldOfView {fov}");
@@ -146,8 +146,7 @@ public static class Program {
 
     static Vector3 Forward(string name) => GameObject.Find(name).transform.rotation * new Vector3(0, 0, 1);
 
-    static string PreviewLine() {
-        var view = GameObject.Find("Preview Camera");
+    static string PreviewLine(GameObject view) {
         var shown = new[] { "SG_HP", "hands", "shell", "SGmesh" }.Where(part => GameObject.Find(part).GetComponent<Renderer>().enabled);
         return $"shotgun {GameObject.Find("Shotgun").GetComponent<Animation>().playing}, camera {view.GetComponent<Animation>().playing ?? "-"}, shown {string.Join(" ", shown)}";
     }

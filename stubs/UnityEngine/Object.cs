@@ -68,11 +68,10 @@ namespace UnityEngine {
 
         public Transform transform => (Transform)components[0];
 
-        Component AddComponent(Type type) {
+        void AddComponent(Type type) {
             var component = (Component)Activator.CreateInstance(type, true);
             component.owner = this;
             components.Add(component);
-            return component;
         }
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
