@@ -106,7 +106,7 @@ public static class Program {
             float t = frame * Dt;
             if (frame == 30) Input.PressKey("space");
             Input.SetMouseButton(0, t > 8);
-            Input.mousePosition = new Vector3(400 + 250 * MathF.Sin(t / 2), 365, 0);
+            Input.mousePosition = new Vector3(400 + 250 * MathF.Sin(t / 4), 365, 0);
             Host.Frame(Dt);
             if (frame == 1) Console.WriteLine("Sign shows " + GameObject.Find("Sign").GetComponent<Renderer>().material.mainTexture.name);
             if (frame % 40 == 0) Console.WriteLine(FieldLine(t));

@@ -13,7 +13,7 @@ public class ZombieBasicBehavior : MonoBehaviour {
     public BoxCollider myBoxCollider ;
     public GameObject blood ;
     public int HP ;
-    public int HPCD ;
+    public float HPCD ;
     public GameObject Zombie ;
     public GameObject[] createThis ;
     /// <summary>
@@ -29,7 +29,7 @@ public class ZombieBasicBehavior : MonoBehaviour {
         this.zombieState = 2;
         // createThis must hold at least one body. With 4 bodies and a roll of 0.6, Ceil(2.4) = 3,
         // minus 1 gives index 2.
-        this.rndNr = Mathf.Ceil(UnityEngine.Random.value * this.createThis.Length);
+        this.rndNr = Mathf.Max(1, Mathf.Ceil(UnityEngine.Random.value * this.createThis.Length));
         this.rndNr -= 1;
         this.Zombie = (UnityEngine.Object.Instantiate(this.createThis[(int)this.rndNr], this.transform.position, this.transform.rotation) as GameObject) ;
         // Parenting makes the body follow this object's Translate calls. Its Animation component
@@ -38,7 +38,7 @@ public class ZombieBasicBehavior : MonoBehaviour {
     }
     public virtual void  Update (){
         if(this.HPCD > 0){
-            this.HPCD = (int)(this.HPCD - Time.deltaTime);
+            this.HPCD -= Time.deltaTime;
         }
         this.stateChangerCD -= Time.deltaTime;
         if(this.stateChangerCD < 0){
@@ -255,7 +255,7 @@ public class ZombieBasicBehavior : MonoBehaviour {
                 this.stateChangerCD = 0.7f;
                 // 7 or 8 or 9, chosen random
                 this.zombieState = (int)(7 + (Mathf.Ceil(UnityEngine.Random.value * 2)));
-                this.HPCD = (int)cdHit;
+                this.HPCD = cdHit;
                 this.HP--;
             }
         }

@@ -17,7 +17,7 @@ public class ZombieCreator : MonoBehaviour {
         this.CD -= Time.deltaTime;
         if(this.CD < 0){
             // Same index pick as in ZombieBasicBehavior, so createThis must not be empty.
-            this.rndNr = Mathf.Ceil(UnityEngine.Random.value * this.createThis.Length);
+            this.rndNr = Mathf.Max(1, Mathf.Ceil(UnityEngine.Random.value * this.createThis.Length));
             this.rndNr -= 1;
             // The spawn x lies within 5 units either side of the spawner. The y and z values match
             // the spawner.
@@ -26,7 +26,7 @@ public class ZombieCreator : MonoBehaviour {
         }
         if(Input.GetKeyDown("space")) {
             // One prefab is chosen for the whole burst, and all nine copies share it.
-            this.rndNr = Mathf.Ceil(UnityEngine.Random.value * this.createThis.Length);
+            this.rndNr = Mathf.Max(1, Mathf.Ceil(UnityEngine.Random.value * this.createThis.Length));
             this.rndNr -= 1;
             // Each copy gets its own x offset of -5 to +5 and z offset of 0 to 13.
             UnityEngine.Object.Instantiate(this.createThis[(int)this.rndNr], new Vector3(this.transform.position.x - 5 + UnityEngine.Random.value * 10, this.transform.position.y, this.transform.position.z + UnityEngine.Random.value * 13), this.transform.rotation) ;

@@ -124,6 +124,19 @@ public class ZombieTests : SceneTest {
     }
 
     [Fact]
+    public void ExplosionsWithinTheHitCooldownBleedButCostNoHp() {
+        var zombie = Zombie(Quaternion.identity);
+        var explosion = Scenes.Explosion();
+        Host.Frame(0.02f);
+        for (int contact = 0; contact < 3; contact++) {
+            UnityEngine.Object.Instantiate(explosion, zombie.transform.position, Quaternion.identity);
+            Run(0.2f);
+        }
+        Assert.Equal(2, zombie.HP);
+        Assert.Equal(3, Named("Blood(Clone)").Count);
+    }
+
+    [Fact]
     public void ExplosionsBleedAndHitTwiceThenKill() {
         var prefab = Scenes.Zombie();
         var zombie = Zombie(Quaternion.identity);
