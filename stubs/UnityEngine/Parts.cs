@@ -91,9 +91,3 @@ namespace UnityEngine {
         public WaitForSeconds(float seconds) => this.seconds = seconds;
     }
 }
-
-namespace UnityScript.Lang {
-    public static class Extensions {
-        public static int get_length(Array array) => array.Length;
-    }
-}
