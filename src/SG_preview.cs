@@ -91,10 +91,9 @@ public void run() {
   
   
    public IEnumerator drawholster() {
-   	   bool a = true;
        GetComponent<Camera>().fieldOfView = 50f;
        // Holstering has no follow-up clip; only drawing returns to idle after 1.3 s.
-       if(drawed == a) {
+       if(drawed) {
        target.GetComponent<Animation>().Play("holster");
        drawed = false;
        }

@@ -165,11 +165,11 @@ public class ZombieBasicBehavior : MonoBehaviour {
             if(this.zombieState == 10 /*attack1*/) {
                 // Attacks chain into each other. For rolls above 0, up to 0.5 gives attack1 and
                 // above 0.5 gives attack2.
-                this.newZombieState = (int)((Mathf.Ceil(UnityEngine.Random.value * 2) + 9));
+                this.newZombieState = (int)(Mathf.Ceil(UnityEngine.Random.value * 2) + 9);
                 this.stateChangerCD = 0.5f;
             }
             if(this.zombieState == 11 /*attack2*/) {
-                this.newZombieState = (int)((Mathf.Ceil(UnityEngine.Random.value * 2) + 9));
+                this.newZombieState = (int)(Mathf.Ceil(UnityEngine.Random.value * 2) + 9);
                 this.stateChangerCD = 0.5f;
             }
             // The state changes only here, once per timer expiry. A state that no branch handles
@@ -254,7 +254,7 @@ public class ZombieBasicBehavior : MonoBehaviour {
             if(this.HP > 1 &&  this.HPCD <= 0) {
                 this.stateChangerCD = 0.7f;
                 // 7 or 8 or 9, chosen random
-                this.zombieState = (int)(7 + (Mathf.Ceil(UnityEngine.Random.value * 2)));
+                this.zombieState = (int)(7 + Mathf.Ceil(UnityEngine.Random.value * 2));
                 this.HPCD = cdHit;
                 this.HP--;
             }
